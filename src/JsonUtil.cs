@@ -8,12 +8,12 @@ public static class JsonUtil
     public static JsonData NewJson(string json="{}")
     {
         // Parses the given text into a fresh JsonData, so the default "{}" yields an empty object.
-        return JsonMapper.ToWrapper(() => { return new JsonData(); }, json);
+        return (JsonData)JsonMapper.ToWrapper(() => { return new JsonData(); }, json);
     }
 
     public static JsonData NewArray(string json="[]")
     {
-        return JsonMapper.ToWrapper(() => { return new JsonData(); }, json);
+        return (JsonData)JsonMapper.ToWrapper(() => { return new JsonData(); }, json);
     }
   
     public static string ToString(JsonData jd)
