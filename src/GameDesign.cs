@@ -362,6 +362,11 @@ public class GameDesign : MonoBehaviour
             CompletePanel.SetActive(true);
         }
         isPlayAds = true;
+        // Saves the level won for this environment and mode, which unlocks the next one.
+        if (MainMenu.CurrentLevel > PlayerPrefs.GetInt(MainMenu.Prefernces))
+        {
+            PlayerPrefs.SetInt(MainMenu.Prefernces, MainMenu.CurrentLevel);
+        }
 
         // Invoke counts scaled time, so the ad fires only while timeScale is above 0.
         Invoke("MissionCompleteAds", 2);

@@ -114,9 +114,7 @@ public class MainMenu : MonoBehaviour
 		// on return.
 		bike [Quads].SetActive (true);
 		
-		// The display defaults to 8888 when no coins are saved, while every other read of "coins"
-		// defaults to 0.
-		int co = PlayerPrefs.GetInt("coins",8888);
+		int co = PlayerPrefs.GetInt("coins",0);
 		coins.text=co.ToString();
 		
 		
@@ -158,9 +156,8 @@ public class MainMenu : MonoBehaviour
 	
 	void Update()
 	{
-		// rot starts null and is assigned only inside this check, so the search and rotation below
-		// never run unless rot is set elsewhere.
-		if (rot) 
+		// The turntable is looked up while rot is unset, then turned every frame.
+		if (!rot) 
 		{
 			rot = GameObject.FindGameObjectWithTag ("quad");
 		}
@@ -192,12 +189,7 @@ public class MainMenu : MonoBehaviour
 				Select.gameObject.SetActive(false);
 				int co = PlayerPrefs.GetInt("coins",0);
 				amount.text = bikeCost.ToString();
-				// Buy is only switched on here; nothing in this branch hides it when coins drop
-				// below the cost.
-				if(co>=bikeCost)
-				{
-					Buy.gameObject.SetActive(true);
-				}
+				Buy.gameObject.SetActive(co>=bikeCost);
 			}
 			else if(PlayerPrefs.GetInt("1",0) == 1)//1 means its purchased
 			{
@@ -219,10 +211,7 @@ public class MainMenu : MonoBehaviour
 				Select.gameObject.SetActive(false);
 				int co = PlayerPrefs.GetInt("coins",0);
 				amount.text = bikeCost.ToString();
-				if(co>=bikeCost)
-				{
-					Buy.gameObject.SetActive(true);
-				}
+				Buy.gameObject.SetActive(co>=bikeCost);
 			}
 			else if(PlayerPrefs.GetInt("2",0) == 1)//1 means its purchased 
 			{
@@ -263,8 +252,8 @@ public class MainMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Costs 2000 and 3300 must match the amounts shown in Update; the deduction does not check the
-	/// balance.
+	/// Costs 2000 and 3300 must match the amounts shown in Update; Update shows Buy only when the
+	/// coins cover the cost.
 	/// </summary>
 	public void Buy_button()
 	{
@@ -386,9 +375,11 @@ public class MainMenu : MonoBehaviour
 		}
 		else if(buttonName == "coins")
 		{
+			videopenal.SetActive(true);
 		}
 		else if(buttonName == "Watchvideo")
 		{
+			NativeBridge.Instance.showRewardVideo();
 		}
 		else if(buttonName == "Reward")
 		{
@@ -513,9 +504,7 @@ public class MainMenu : MonoBehaviour
 	public void LevelsSelection(int LevelNum)
 	{
 		ButtonClick.Play();
-		// Multiplies rather than assigns, so the static value compounds across selections in one
-		// session: picking level 3 then level 2 gives 6.
-		DistanceToTravel *=LevelNum;
+		DistanceToTravel =LevelNum;
 		CurrentLevel =LevelNum;
 		// The helicopter target equals the level number.
 		CurrentHeliesToDestroy =LevelNum;

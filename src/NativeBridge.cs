@@ -65,6 +65,15 @@ public class NativeBridge : MonoBehaviour
         SendMsgToNative (JsonUtil.Stringify (json));
     }
 
+    public void showRewardVideo()
+    {
+        Debug.LogError ("showRewardVideo");
+        JsonData json = JsonUtil.NewJson ("{}");
+        json.put ("method", "video");
+        json.put ("show", "reward");
+        SendMsgToNative (JsonUtil.Stringify (json));
+    }
+
     public void SendMsgToNative(string msg)
     {
         try

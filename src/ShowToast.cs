@@ -18,5 +18,8 @@ public  static class ShowToast
 		currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
 	}
 	private static void showToast(){
+		AndroidJavaClass toast = new AndroidJavaClass("android.widget.Toast");
+		AndroidJavaObject message = toast.CallStatic<AndroidJavaObject>("makeText", currentActivity, toastString, toast.GetStatic<int>("LENGTH_SHORT"));
+		message.Call("show");
 	}
 }
