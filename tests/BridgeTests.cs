@@ -29,7 +29,7 @@ public class BridgeTests
         bridge.UnRegisterReceive("reward");
         bridge.RecvMsgFromNative("{\"method\":\"reward\",\"coins\":11}");
         Assert.Equal(5, received);
-        UnityEngine.Object.Destroy(bridge);
+        UnityEngine.Object.Destroy(bridge.gameObject);
         Host.Frame(0.02f);
     }
 

@@ -41,12 +41,9 @@ namespace UnityEngine
                 script.started = true;
                 Run(script, "Start");
             }
-            foreach (MonoBehaviour script in scripts.Where(s => s.started))
+            foreach (MonoBehaviour script in scripts.Where(s => s.started && s.enabled))
             {
-                if (script.enabled)
-                {
-                    Run(script, "Update");
-                }
+                Run(script, "Update");
             }
             foreach (MonoBehaviour script in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray())
             {

@@ -50,7 +50,7 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
-            Host.destroyed.Add(o is Component c ? c.gameObject : (GameObject)o);
+            Host.destroyed.Add((GameObject)o);
         }
 
         public static void DontDestroyOnLoad(Object o)
@@ -253,6 +253,11 @@ namespace UnityEngine
         internal void Fire(Timer timer)
         {
             MethodInfo method = GetType().GetMethod(timer.invoke, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (method == null)
+            {
+                Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + timer.invoke + " couldn't be called.");
+                return;
+            }
             Host.Call(() => method.Invoke(this, null));
         }
 
