@@ -109,7 +109,7 @@ public static class Program
         return type == typeof(Collision) ? new Collision(other) : other;
     }
 
-    static GameObject Named(string name)
+    public static GameObject Named(string name)
     {
         return Host.objects.FirstOrDefault(o => o.name == name);
     }

@@ -57,7 +57,7 @@ static class Game
 
     public static GameObject Named(string name)
     {
-        return Host.objects.FirstOrDefault(o => o.name == name);
+        return Program.Named(name);
     }
 
     public static bool Shown(string name)

@@ -82,7 +82,7 @@ namespace UnityEngine
 
         static void Run(MonoBehaviour script, string method)
         {
-            MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo m = script.Method(method);
             if (m != null && script.gameObject.activeInHierarchy && !script.Gone)
             {
                 Call(() => m.Invoke(script, null));

@@ -124,7 +124,7 @@ namespace UnityEngine
             bool received = false;
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToArray())
             {
-                MethodInfo method = script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                MethodInfo method = script.Method(methodName);
                 if (method != null)
                 {
                     received = true;
@@ -250,9 +250,15 @@ namespace UnityEngine
             Debug.Log(message);
         }
 
+        // A method of the script by name, public or not, as the engine finds its messages.
+        internal MethodInfo Method(string methodName)
+        {
+            return GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+
         internal void Fire(Timer timer)
         {
-            MethodInfo method = GetType().GetMethod(timer.invoke, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo method = Method(timer.invoke);
             if (method == null)
             {
                 Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + timer.invoke + " couldn't be called.");
