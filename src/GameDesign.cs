@@ -210,7 +210,7 @@ public class GameDesign : MonoBehaviour
         }
 
 
-        seconds = watch % 60;
+        seconds = Mathf.Floor(watch % 60);
 
         _clock.text = minutes.ToString("0") + " : " + seconds.ToString("00");
     }

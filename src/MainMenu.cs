@@ -52,12 +52,9 @@ public class MainMenu : MonoBehaviour
 			fuel = false;
 			endless = false;
 			LevelSelectionpanel.SetActive(true);
-			// The mode letter is appended only if not already last, so re-entering a mode keeps
-			// one suffix; "back" from level selection strips exactly one trailing character.
-			if(!Prefernces.EndsWith("t"))
-			{
-				Prefernces += "t";
-			}
+			// The mode letter is always appended, as "desert" already ends in t; "back" from level
+			// selection strips exactly one trailing character.
+			Prefernces += "t";
 			mod=0;
 		}
 		if (i == 1)

@@ -80,8 +80,8 @@ public class NativeBridge : MonoBehaviour
         {
             // Any failure is swallowed, for example off Android or when the activity has no
             // SendMsgToNative method, so sends never throw.
-            AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-            AndroidJavaObject ajo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
+            using AndroidJavaObject ajo = ajc.GetStatic<AndroidJavaObject>("currentActivity");
             ajo.Call("SendMsgToNative", msg);
         }
         catch(Exception)

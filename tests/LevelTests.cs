@@ -44,8 +44,8 @@ public class LevelTests
     {
         Game.Level(0, 0, 5);
         Game.Do("Scripts resumeGame");
-        Game.Wait(1);
-        Assert.Equal("0 : 59", Game.Get<Text>("_clock").text);
+        Game.Wait(1.5f);
+        Assert.Equal("0 : 58", Game.Get<Text>("_clock").text);
         Assert.True(Game.Shown("clock_user_can_see"));
         Assert.False(Game.Shown("HealthBox"));
 

@@ -102,6 +102,11 @@ public class MenuTests
         Assert.True(Game.Shown("mode_selection"));
         Assert.False(Game.Get<Button>("Level4").interactable);
         Assert.Equal("highway", MainMenu.Prefernces);
+        Game.Do("MainMenu en 2", "MainMenu mode_button 0");
+        Assert.Equal("desertt", MainMenu.Prefernces);
+        Game.Do("MainMenu Buttons back", "MainMenu mode_button 1");
+        Assert.Equal("desertf", MainMenu.Prefernces);
+        Game.Do("MainMenu Buttons back");
         Game.Do("MainMenu Buttons back");
         Assert.True(Game.Shown("Enviro_panel"));
         Game.Do("MainMenu Buttons back");

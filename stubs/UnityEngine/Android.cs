@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Android calls and for the Android device behind them. There is
 // no device here: each call is printed as one line "android: <object>.<method>(<args>)", an object
 // asked for is a new AndroidJavaObject named after the call, a static string field gives its own
-// name, and an AndroidJavaRunnable argument runs at once, as runOnUiThread would.
+// name, an AndroidJavaRunnable argument runs at once, as runOnUiThread would, and Dispose has no
+// reference to release.
 using System;
 using System.Linq;
 
@@ -9,13 +10,17 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string name;
 
         public AndroidJavaObject(string className, params object[] args)
         {
             name = className;
+        }
+
+        public void Dispose()
+        {
         }
 
         public override string ToString()
