@@ -100,7 +100,7 @@ public class MainMenu : MonoBehaviour
 		
 		
 		PlayerPrefs.SetInt ("target", 0);
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		PlayerPrefs.SetInt ("distance", 0);
 		bike [0].SetActive (false);
 		bike[1].SetActive(false);

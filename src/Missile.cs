@@ -25,7 +25,7 @@ public class Missile : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (((Target != null)))
+		if (Target != null)
 		{
 			// Once the target is within 5 units ahead of the player on z, or behind, the missile
 			// destroys itself, so the delayed dest2 call dies with it.

@@ -33,7 +33,7 @@ public class Player : MonoBehaviour
 				other.GetComponent<trafficCar>().Health-=20f;
 				if(other.GetComponent<trafficCar>().Health >=50 && other.GetComponent<trafficCar>().Health <=90)
 				{
-					GameObject setOneExp = Instantiate(Explosions_Fire_And_Smoke[0] , new Vector3(0.0f,0.0f,0.0f),Quaternion.identity)as GameObject;
+					GameObject setOneExp = Instantiate(Explosions_Fire_And_Smoke[0] , new Vector3(0.0f,0.0f,0.0f),Quaternion.identity);
 					setOneExp.GetComponent<ParticleSystem>().Play();
 					setOneExp.transform.parent=other.transform;
 					setOneExp.gameObject.transform.localPosition=new Vector3(0,0.025f,0);
@@ -41,7 +41,7 @@ public class Player : MonoBehaviour
 				
 				else if(other.GetComponent<trafficCar>().Health <50 && other.GetComponent<trafficCar>().Health >25)
 				{
-					GameObject setOneExp = Instantiate(Explosions_Fire_And_Smoke[0] , new Vector3(0.0f,0.0f,0.0f),Quaternion.identity)as GameObject;
+					GameObject setOneExp = Instantiate(Explosions_Fire_And_Smoke[0] , new Vector3(0.0f,0.0f,0.0f),Quaternion.identity);
 					setOneExp.GetComponent<ParticleSystem>().Play();
 					setOneExp.transform.parent=other.transform;
 					setOneExp.gameObject.transform.localPosition=new Vector3(0,0.05f,0);
@@ -51,7 +51,7 @@ public class Player : MonoBehaviour
 					other.GetComponent<BoxCollider>().enabled=false;
 					other.GetComponent<trafficCar>().speed=0;
 					
-					GameObject setOneExp = Instantiate(Explosions_Fire_And_Smoke[2] , other.transform.localPosition,Quaternion.identity)as GameObject;
+					GameObject setOneExp = Instantiate(Explosions_Fire_And_Smoke[2] , other.transform.localPosition,Quaternion.identity);
 					setOneExp.GetComponent<ParticleSystem>().Play();
 					playerBIKEControl.TotalDestryedcars ++;
 					
