@@ -27,15 +27,15 @@ public class GameDesign : MonoBehaviour
     public Text TargetDetail;
     public List<GameObject> bike;
     public List<GameObject> QuadBackBox;
-    float hel;
+    float startWatch;
     public Collider objt;
     public static bool isreplay;
     public static bool isPlayAds;
     public static bool timeend;
     public GameObject RatePopUp;
 
-    private int temp = -1;
-    private int temp2 = -1;
+    private int carsDestroyed = -1;
+    private int heliesDestroyed = -1;
 
     bool updateAd = false;
     long last = DateUtil.CurrentSecondsI();
@@ -76,10 +76,10 @@ public class GameDesign : MonoBehaviour
             watch = 120;
         }
 
-        // hel keeps the starting amount, so watch / hel drains from 1 to 0. For example, 60 of 120
-        // left gives a fill of 0.5.
-        hel = watch;
-        Health_remaing.fillAmount = hel / watch;
+        // startWatch keeps the starting amount, so watch / startWatch drains from 1 to 0. For
+        // example, 60 of 120 left gives a fill of 0.5.
+        startWatch = watch;
+        Health_remaing.fillAmount = startWatch / watch;
         bike[MainMenu.Quads].SetActive(true);
         QuadBackBox[MainMenu.Quads].SetActive(true);
         objt.transform.gameObject.SetActive(false);
@@ -131,26 +131,26 @@ public class GameDesign : MonoBehaviour
             }
         }
 
-        Health_remaing.fillAmount = watch / hel;
+        Health_remaing.fillAmount = watch / startWatch;
 
-        // temp keeps the count clamped to the target. For example, 12 destroyed against a target
-        // of 10 stores 10.
-        if (playerBIKEControl.TotalDestryedcars != temp)
+        // carsDestroyed keeps the count clamped to the target. For example, 12 destroyed against a
+        // target of 10 stores 10.
+        if (playerBIKEControl.TotalDestryedcars != carsDestroyed)
         {
-            temp = playerBIKEControl.TotalDestryedcars;
+            carsDestroyed = playerBIKEControl.TotalDestryedcars;
             if (playerBIKEControl.TotalDestryedcars > MainMenu.CurrentcarsToDestroy)
             {
-                temp = MainMenu.CurrentcarsToDestroy;
+                carsDestroyed = MainMenu.CurrentcarsToDestroy;
             }
         }
 
 
-        if (playerBIKEControl.TotalDestryedhelies != temp2)
+        if (playerBIKEControl.TotalDestryedhelies != heliesDestroyed)
         {
-            temp2 = playerBIKEControl.TotalDestryedhelies;
+            heliesDestroyed = playerBIKEControl.TotalDestryedhelies;
             if (playerBIKEControl.TotalDestryedhelies > MainMenu.CurrentHeliesToDestroy)
             {
-                temp2 = MainMenu.CurrentHeliesToDestroy;
+                heliesDestroyed = MainMenu.CurrentHeliesToDestroy;
             }
         }
 
@@ -256,39 +256,39 @@ public class GameDesign : MonoBehaviour
 
             // The endless goal is the stored value plus 100 coins and plus 5 close calls. Stored
             // values of 200 and 3 give 300 and 8.
-            int targetww = PlayerPrefs.GetInt("Highwayendlesstarget") + 100;
+            int coinTarget = PlayerPrefs.GetInt("Highwayendlesstarget") + 100;
             int closecall = PlayerPrefs.GetInt("Highwayclosecall") + 5;
 
-            TargetDetail.text = "完成任务需要收集 " + targetww.ToString() + " 金币并且 " 
+            TargetDetail.text = "完成任务需要收集 " + coinTarget.ToString() + " 金币并且 " 
                 + closecall.ToString()  + " 次脱险";
 
         } else if (MainMenu.endless == true && MainMenu.Environment == 1)
         {
 
-            int targetww = PlayerPrefs.GetInt("Snowendlesstarget")+100;
+            int coinTarget = PlayerPrefs.GetInt("Snowendlesstarget")+100;
             int closecall = PlayerPrefs.GetInt("Snowclosecall")+5;
 
-            TargetDetail.text = "完成任务需要收集 " + targetww.ToString() + " 金币并且 "
+            TargetDetail.text = "完成任务需要收集 " + coinTarget.ToString() + " 金币并且 "
                 + closecall.ToString() + " 次脱险";
 
         }
         else if (MainMenu.endless == true && MainMenu.Environment == 2)
         {
 
-            int targetww = PlayerPrefs.GetInt("desertendlesstarget")+100;
+            int coinTarget = PlayerPrefs.GetInt("desertendlesstarget")+100;
             int closecall = PlayerPrefs.GetInt("desertclosecall") + 5;
 
-            TargetDetail.text = "完成任务需要收集 " + targetww.ToString() + " 金币并且 "
+            TargetDetail.text = "完成任务需要收集 " + coinTarget.ToString() + " 金币并且 "
                 + closecall.ToString() + " 次脱险";
 
         }
 
         else if (MainMenu.endless == true && MainMenu.Environment == 3)
         {
-            int targetww = PlayerPrefs.GetInt("cityendlesstarget") + 100;
+            int coinTarget = PlayerPrefs.GetInt("cityendlesstarget") + 100;
             int closecall = PlayerPrefs.GetInt("cityclosecall") + 5;
 
-            TargetDetail.text = "完成任务需要收集 " + targetww.ToString() + " 金币并且 "
+            TargetDetail.text = "完成任务需要收集 " + coinTarget.ToString() + " 金币并且 "
                 + closecall.ToString() + " 次脱险";
 
         }
